@@ -1,0 +1,6 @@
+using System;
+using System.Collections.Generic;
+[Serializable]
+public class BugReport {
+	public List<BugReportData> reports;
+}
