@@ -28,10 +28,22 @@ public class AchievementsManager : MonoBehaviour
 
     public virtual void OnEnable()
     {
+        GPGManager.unlockAchievementFailedEvent += unlockAchievementFailedEvent;
+        GPGManager.unlockAchievementSucceededEvent += unlockAchievementSucceededEvent;
+        GPGManager.incrementAchievementFailedEvent += incrementAchievementFailedEvent;
+        GPGManager.incrementAchievementSucceededEvent += incrementAchievementSucceededEvent;
+        GPGManager.revealAchievementFailedEvent += revealAchievementFailedEvent;
+        GPGManager.revealAchievementSucceededEvent += revealAchievementSucceededEvent;
     }
 
     public virtual void OnDisable()
     {
+        GPGManager.unlockAchievementFailedEvent -= unlockAchievementFailedEvent;
+        GPGManager.unlockAchievementSucceededEvent -= unlockAchievementSucceededEvent;
+        GPGManager.incrementAchievementFailedEvent -= incrementAchievementFailedEvent;
+        GPGManager.incrementAchievementSucceededEvent -= incrementAchievementSucceededEvent;
+        GPGManager.revealAchievementFailedEvent -= revealAchievementFailedEvent;
+        GPGManager.revealAchievementSucceededEvent -= revealAchievementSucceededEvent;
     }
 
     // Use this for initialization
@@ -155,8 +167,7 @@ public class AchievementsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// These handlers only log the result, and none of them is subscribed to a GPGManager event in
-    /// this class.
+    /// These handlers only log the result; OnEnable subscribes them to GPGManager's events.
     /// </summary>
     void unlockAchievementFailedEvent(string achievementId, string error)
     {

@@ -47,9 +47,9 @@ public class BarrageLauncherController : WeaponController {
 
 	public AudioClip barrageLaunchClip;
 
-	public Boo.Lang.ICallable restFunc;
-	public Boo.Lang.ICallable readyFunc;
-	public Boo.Lang.ICallable fireFunc;
+	public System.Action restFunc;
+	public System.Action readyFunc;
+	public System.Action fireFunc;
 
 	public override void Awake ()
 	{
@@ -77,7 +77,7 @@ public class BarrageLauncherController : WeaponController {
 		
 		if( readyFunc != null )
 		{
-			readyFunc.Call( new object[0] );
+			readyFunc();
 		}
 		// The load timer starts out full, so the first volley is ready on the first frame.
 		loadToggle = loadInterval;
@@ -95,7 +95,7 @@ public class BarrageLauncherController : WeaponController {
 				barrageCount = barrageCountMax;
 				loadToggle = 0;
 				stage = 1;
-				if( readyFunc != null ) readyFunc.Call( new object[0] );
+				if( readyFunc != null ) readyFunc();
 			}
 			else
 			{
@@ -112,7 +112,7 @@ public class BarrageLauncherController : WeaponController {
 			if( target != null ) 
 			{
 				stage = 2;
-				if( fireFunc != null ) fireFunc.Call( new object[0] );
+				if( fireFunc != null ) fireFunc();
 			}
 		}
 		else if( stage == 2 )//射击, 收起
@@ -133,7 +133,7 @@ public class BarrageLauncherController : WeaponController {
 				else
 				{
 					stage = 0;
-					if( restFunc != null ) restFunc.Call( new object[0] );
+					if( restFunc != null ) restFunc();
 				}
 			}
 			else

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Boo.Lang;
 
 /// <summary>
 /// Boss with two attack stages: funnel and machine gun until HP falls below half, then beam guns
@@ -60,9 +59,7 @@ public class EnemyBoss03 : Enemy
 		float growHP = config.growHP;
 		float growHitHurt = config.growHitHurt;
 		float growSpeed = config.growSpeed;
-		// growDamage is read from growSpeed, so beam damage grows at the speed rate, not a damage
-		// rate.
-		float growDamage = config.growSpeed;
+		float growDamage = config.growDamage;
 		coins = config.coins;
 		score = config.score;
 
@@ -128,7 +125,7 @@ public class EnemyBoss03 : Enemy
 		iTween.RotateTo(foot1, iTween.Hash("z", 0, "time", 5));
 		// BeamStage fires from the longer tween, so the beam guns come on after both feet have
 		// stopped turning.
-		iTween.RotateTo(foot2, iTween.Hash("dealy", 2, "z", -180, "time", 5, "oncompletetarget", gameObject, "oncomplete", "BeamStage"));
+		iTween.RotateTo(foot2, iTween.Hash("delay", 2, "z", -180, "time", 5, "oncompletetarget", gameObject, "oncomplete", "BeamStage"));
 	}
 	
 	public override void Update()

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Boo.Lang;
 
 /// <summary>
 /// Boss that opens its mouth to launch missile enemies at random intervals between positron shots.
@@ -127,8 +126,7 @@ public class EnemyBoss04 : Enemy {
 		float growHP = config.growHP;
 		float growHitHurt = config.growHitHurt;
 		float growSpeed = config.growSpeed;
-		// growDamage is read from growSpeed.
-		float growDamage = config.growSpeed;
+		float growDamage = config.growDamage;
 		coins = config.coins;
 		score = config.score;
 

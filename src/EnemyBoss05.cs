@@ -76,7 +76,7 @@ public class EnemyBoss05 : Enemy {
 		float growHP = config.growHP;
 		float growHitHurt = config.growHitHurt;
 		float growSpeed = config.growSpeed;
-		float growDamage = config.growSpeed;
+		float growDamage = config.growDamage;
 		coins = config.coins;
 		score = config.score;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Boo.Lang;
 
 /// <summary>
 /// Detachable boss weapon part. When destroyed it stays in place, disabled, for rebornInterval

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Boo.Lang;
 
 /// <summary>
 /// Inner bomb whose sprite colour shows its whole difficulty level.
@@ -32,8 +31,7 @@ public class EnemyInnerBomb : Enemy {
 		float growHP = config.growHP;
 		float growHitHurt = config.growHitHurt;
 		float growSpeed = config.growSpeed;
-		// growDamage is read from growSpeed.
-		float growDamage = config.growSpeed;
+		float growDamage = config.growDamage;
 
 		coins = config.coins;
 		score = config.score;

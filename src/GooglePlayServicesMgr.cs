@@ -82,6 +82,7 @@ public class GooglePlayServicesMgr : MonoBehaviour
     /// </summary>
     public virtual void Authenticate()
     {
+        PlayGameServices.authenticate();
     }
 
     public virtual void SignOut()

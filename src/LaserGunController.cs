@@ -29,7 +29,7 @@ public class LaserGunController : MonoBehaviour {
 	public exSpriteAnimation idleAnimation;
 	
 	public float damageFactor = 1;
-	public float speedFactor;
+	public float speedFactor = 1;
 	
 	public AudioClip laserClip;
 	public GameObject hit;
@@ -80,8 +80,6 @@ public class LaserGunController : MonoBehaviour {
 					// toggle climbs from 0 to 1 over about 1 / (speed * speedFactor) seconds and
 					// then stops.
 					if(toggle < 1){
-						// speedFactor only gets a value from PowerUp or PowerDown; until one of
-						// them runs it is 0 and the ramp stays at 0.
 						toggle += TimerController.deltaTime * speed * speedFactor;
 						float alpha = toggle * 0.9f;
 						Color color = laser.color;

@@ -1,7 +1,5 @@
-using p31.restkit;
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class UpdateBonusRecord

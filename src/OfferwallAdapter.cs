@@ -5,8 +5,8 @@ using UnityEngine;
 public class OfferwallAdapter : MonoBehaviour
 {
 
-    public Boo.Lang.ICallable viewClosed;
-    public Boo.Lang.ICallable getRewardSucceeded;
+    public System.Action viewClosed;
+    public System.Action<int> getRewardSucceeded;
 
     private OfferwallWeight offerwallWeight;
 
@@ -18,6 +18,14 @@ public class OfferwallAdapter : MonoBehaviour
     {
         offerwallWeight = new OfferwallWeight();
     }
+
+    // Unity messages the adapters override.
+    public virtual void Awake() {}
+    public virtual void Start() {}
+    public virtual void Update() {}
+    public virtual void OnEnable() {}
+    public virtual void OnDisable() {}
+    public virtual void OnApplicationPause(bool pause) {}
 
     public virtual void ShowOfferwall()
     {

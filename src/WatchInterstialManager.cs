@@ -17,7 +17,7 @@ public class WatchInterstialManager : MonoBehaviour
 
     private bool SHOULD_REQUEST_INTERSTITIALS_IN_FIRST_SESSION = true;
 
-    public Boo.Lang.ICallable interstialStartShowing;
+    public System.Action interstialStartShowing;
 
     /// <summary>
     /// Weights are relative shares, not percentages. With 1, 1 and 1 each ready network has one

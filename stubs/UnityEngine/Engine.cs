@@ -15,7 +15,7 @@ namespace UnityEngine
 		/// Stand-ins in this assembly that keep static state clear it on this.
 		internal static event Action resetting;
 
-		/// Empties the world: every object counts as destroyed. Time, input, random seed, resources and the log
+		/// Empties the world: every object is destroyed, with its scripts' OnDisable and OnDestroy. Time, input, random seed, resources and the log
 		/// callback start again; PlayerPrefs stay unless clearPrefs.
 		public static void Reset(bool clearPrefs = false)
 		{
@@ -81,8 +81,11 @@ namespace UnityEngine
 
 		internal static void Register(GameObject go) { objects.Add(go); }
 
+		/// Like unloading a scene: scripts get OnDisable and OnDestroy.
 		internal static void Clear()
 		{
+			foreach (GameObject go in objects.ToArray())
+				if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
 			foreach (GameObject go in objects)
 			{
 				foreach (Component c in go.components) { c.destroyed = true; c.live = false; }

@@ -1,0 +1,7 @@
+[System.Serializable]
+public enum LanguageCode
+{
+	EN,
+	KO,
+	JA
+}

@@ -1,0 +1,10 @@
+[System.Serializable]
+public class Mission {
+
+	public bool isClear;
+
+	public virtual void SetClear (bool clear)
+	{
+		isClear = clear;
+	}
+}

@@ -1,0 +1,7 @@
+[System.Serializable]
+public enum OfferwallSource
+{
+	TapJoy,
+	SponsorPay,
+	POPcorn
+}

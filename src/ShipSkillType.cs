@@ -1,0 +1,5 @@
+// Armor is the one skill in src (ArmorController).
+public enum ShipSkillType
+{
+	Armor
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class StoryLevel {
+
+	public int level;
+	public Mission[] missionList;
+}
