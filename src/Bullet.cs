@@ -11,7 +11,7 @@ public class Bullet : MonoBehaviour
 	public bool alive;
 	public bool toDestroy;
 	public WeaponFlag flag;
-	public int damage;
+	public float damage;
 	public float speed;
 	public GameObject target;
 	public float lifeTime = 2;
