@@ -59,22 +59,8 @@ public class Barrage : MonoBehaviour
 		Collider[] colliders = Physics.OverlapSphere(transform.position, explosionRadius);
 		foreach (Collider col in colliders)
 		{
-			if (flag == WeaponFlag.Player)
-			{
-				if (col.CompareTag("Enemy"))
-				{
-					Enemy enemy = col.GetComponent(typeof(Enemy)) as Enemy;
-					if (enemy != null)
-						enemy.Hurt(explosionDamage, HurtType.Explosion, WeaponType.BarrageLauncher);
-				}
-			} else {
-				if (col.CompareTag("Player"))
-				{
-					PlayerController player = col.GetComponent(typeof(PlayerController)) as PlayerController;
-					if (player != null)
-						player.Hurt(explosionDamage, HurtType.Explosion);
-				}
-			}
+			if (col.CompareTag(flag == WeaponFlag.Player ? "Enemy" : "Player"))
+				Entity.HurtTarget(col.gameObject, flag, explosionDamage, HurtType.Explosion, WeaponType.BarrageLauncher);
 		}
 	}
 

@@ -32,27 +32,8 @@ public class Beam : MonoBehaviour
 	public virtual void OnTriggerStay(Collider other)
 	{
 		if (!hitting || hitList.Contains(other.gameObject)) return;
-		if (flag == WeaponFlag.Player)
-		{
-			if (other.CompareTag("Enemy"))
-			{
-				Enemy enemy = other.GetComponent(typeof(Enemy)) as Enemy;
-				if (enemy != null)
-				{
-					hitList.Add(other.gameObject);
-					enemy.Hurt(damage, HurtType.Beam, WeaponType.BeamGun);
-				}
-			}
-		} else {
-			if (other.CompareTag("Player"))
-			{
-				PlayerController player = other.GetComponent(typeof(PlayerController)) as PlayerController;
-				if (player != null)
-				{
-					hitList.Add(other.gameObject);
-					player.Hurt(damage, HurtType.Beam);
-				}
-			}
-		}
+		if (other.CompareTag(flag == WeaponFlag.Player ? "Enemy" : "Player")
+			&& Entity.HurtTarget(other.gameObject, flag, damage, HurtType.Beam, WeaponType.BeamGun))
+			hitList.Add(other.gameObject);
 	}
 }

@@ -55,16 +55,7 @@ public class Bullet : MonoBehaviour
 
 	public virtual void Hit()
 	{
-		if (flag == WeaponFlag.Player)
-		{
-			Enemy enemy = target.GetComponent(typeof(Enemy)) as Enemy;
-			if (enemy != null)
-				enemy.Hurt(damage, HurtType.Normal, WeaponType.MachineGun);
-		} else {
-			PlayerController player = target.GetComponent(typeof(PlayerController)) as PlayerController;
-			if (player != null)
-				player.Hurt(damage, HurtType.Normal);
-		}
+		Entity.HurtTarget(target, flag, damage, HurtType.Normal, WeaponType.MachineGun);
 		BackToPool();
 	}
 

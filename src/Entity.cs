@@ -33,4 +33,23 @@ public class Entity : MonoBehaviour
 		if (enemy != null && enemy.CheckDistance()) return false;
 		return true;
 	}
+
+	/// <summary>
+	/// A shot's hit: flag Player hurts the target's Enemy, flag Enemy the target's PlayerController.
+	/// False when the target has none.
+	/// </summary>
+	public static bool HurtTarget(GameObject target, WeaponFlag flag, float damage, HurtType type, WeaponType weapon)
+	{
+		if (flag == WeaponFlag.Player)
+		{
+			Enemy enemy = target.GetComponent(typeof(Enemy)) as Enemy;
+			if (enemy == null) return false;
+			enemy.Hurt(damage, type, weapon);
+		} else {
+			PlayerController player = target.GetComponent(typeof(PlayerController)) as PlayerController;
+			if (player == null) return false;
+			player.Hurt(damage, type);
+		}
+		return true;
+	}
 }

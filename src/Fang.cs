@@ -83,16 +83,7 @@ public class Fang : MonoBehaviour
 
 	public virtual void Hit()
 	{
-		if (flag == WeaponFlag.Player)
-		{
-			Enemy enemy = target.GetComponent(typeof(Enemy)) as Enemy;
-			if (enemy != null)
-				enemy.Hurt(damage, HurtType.Normal, WeaponType.Funnel);
-		} else {
-			PlayerController player = target.GetComponent(typeof(PlayerController)) as PlayerController;
-			if (player != null)
-				player.Hurt(damage, HurtType.Normal);
-		}
+		Entity.HurtTarget(target.gameObject, flag, damage, HurtType.Normal, WeaponType.Funnel);
 	}
 
 	public virtual void BackToPool()

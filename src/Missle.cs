@@ -64,16 +64,7 @@ public class Missle : MonoBehaviour
 
 	public virtual void Hit()
 	{
-		if (flag == WeaponFlag.Player)
-		{
-			Enemy enemy = target.GetComponent(typeof(Enemy)) as Enemy;
-			if (enemy != null)
-				enemy.Hurt(damage, HurtType.Normal, WeaponType.MissleLauncher);
-		} else {
-			PlayerController player = target.GetComponent(typeof(PlayerController)) as PlayerController;
-			if (player != null)
-				player.Hurt(damage, HurtType.Normal);
-		}
+		Entity.HurtTarget(target.gameObject, flag, damage, HurtType.Normal, WeaponType.MissleLauncher);
 		BackToPool();
 	}
 
