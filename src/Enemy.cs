@@ -101,6 +101,16 @@ public class Enemy : MonoBehaviour
 	{
 	}
 
+	/// <summary>
+	/// An enemy that is alive hurts the ship it first touches by its hitHurt.
+	/// </summary>
+	public virtual void OnCollisionEnter(Collision other)
+	{
+		PlayerController player = other.gameObject.GetComponent(typeof(PlayerController)) as PlayerController;
+		if (ent.alive && player != null)
+			player.Hurt(hitHurt, HurtType.Normal);
+	}
+
 	public virtual void Hurt(float _damage, HurtType _type, WeaponType _weapon)
 	{
 		float times = 1;

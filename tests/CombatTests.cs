@@ -578,6 +578,21 @@ public class CombatTests
 		Assert.False(player.ent.alive);
 	}
 
+	// Issue 10.
+	[Fact]
+	public void EnemyFlyingIntoTheShipHurtsItByItsHitHurtOnceAndOneThatPassesByDoesNot()
+	{
+		EnemyPrefab<Enemy>(EnemyType.EnemyMissile2, "Enemy/EnemyMissile2");
+		Enemy hitter = manager.GenerateEnemy(EnemyType.EnemyMissile2, Vector3.zero, EnemyPath.Straight, 3, 0).GetComponent<Enemy>();
+		manager.GenerateEnemy(EnemyType.EnemyMissile2, new Vector3(0, 300, 0), EnemyPath.Straight, 3, 0);
+		Assert.Equal(48f, hitter.hitHurt, 3);
+
+		EngineHost.Run(5f, DT);   // through the ship and out the other side
+		Assert.True(hitter.transform.position.x < -700);
+		Assert.Equal(200f - 48f, ship.HP, 3);
+		NoExceptions();
+	}
+
 	[Fact]
 	public void ShotsInFlightWhenTheirGunGoesAreDestroyedOnArrivalNotPooled()
 	{
