@@ -124,6 +124,7 @@ public class Enemy : MonoBehaviour
 				Flash();
 		}
 
+		// Frozen enemies take double damage. The score still records the unmultiplied damage.
 		if (freezing) times = 2; else times = 1;
 		HP -= _damage * times;
 

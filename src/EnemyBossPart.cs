@@ -43,25 +43,7 @@ public class EnemyBossPart : Enemy
 		// Hits are ignored while CheckDistance is true or the game is paused.
 		if (CheckDistance()) return;
 		if (Time.timeScale == 0) return;
-		
-		float times = 1;	
-		if (_type == HurtType.Freeze)
-		{
-			freezeToggle = 0;
-			freezing = true;
-			SetColor(Color.blue);
-		} else {
-			if (!freezing)
-				Flash();
-		}
-
-		// Frozen parts take double damage. The score still records the unmultiplied damage.
-		if (freezing) times = 2; else times = 1;
-		HP -= _damage * times;
-		
-		if (bar != null)
-			bar.SetValue( HP /maxHP);
-		ScoreManager.Instance().Damage(_damage,_type);
+		base.Hurt(_damage, _type, _weapon);
 	}
 	
 	/// <summary>
