@@ -167,7 +167,7 @@ public class BaoziCatController : WeaponController
 					AM.PlaySFX( mgClip[ Random.Range( 0, mgClip.Length ) ] );
 		}
 		
-		if( cat.isCatPreview == true )
+		if( cat != null && cat.isCatPreview == true )
 		{
 			target = targetForPreview;
 		}
@@ -183,7 +183,7 @@ public class BaoziCatController : WeaponController
 			float tana = 0.3f;
 			
 			
-			if( cat.isCatPreview == true )
+			if( cat != null && cat.isCatPreview == true )
 			{
 				gun.transform.position = targetPos  + new Vector3( -200, 500, 0 );
 			}
@@ -241,9 +241,9 @@ public class BaoziCatController : WeaponController
 			{
 				
 				bulletPool[i].flag = flag;
-				// The global damage factor is read on every launch, so a change takes effect on
-				// the next shot.
-				bulletPool[i].damage = damage * PlayerController.Instance().damageFactor;
+				// The player's damage factor is read on every launch, so a change takes effect on
+				// the next shot; an enemy's baozi keeps its own damage.
+				bulletPool[i].damage = damage * ( flag == WeaponFlag.Player ? PlayerController.Instance().damageFactor : 1 );
 				bulletPool[i].speed = bulletSpeed;
 				bulletPool[i].Reset (bulletTransform);			
 				

@@ -223,8 +223,9 @@ public class BarrageLauncherController : WeaponController {
 					barragePool[i].flag = flag;				
 					
 					barragePool[i].SetTargetPos( targetPos );
-					// Explosion damage is truncated to an integer after every factor is applied.
-					barragePool[i].explosionDamage = (int)( explosionDamage * explosionDamageFactor * PlayerController.Instance().damageFactor );
+					// Explosion damage is truncated to an integer after every factor is applied; the
+					// player's damage factor applies to the player's barrages only.
+					barragePool[i].explosionDamage = (int)( explosionDamage * explosionDamageFactor * ( flag == WeaponFlag.Player ? PlayerController.Instance().damageFactor : 1 ) );
 					barragePool[i].barrageSpeed = barrageSpeed * barrageSpeedFactor;
 					break;
 				}
@@ -274,8 +275,8 @@ public class BarrageLauncherController : WeaponController {
 	
 	public override void PowerUp ()
 	{
-		this.explosionDamageFactor = 1;
-		this.barrageSpeedFactor = 1;
+		this.explosionDamageFactor = 2;
+		this.barrageSpeedFactor = 1.2f;
 	}
 	
 	public override void PowerDown ()

@@ -95,7 +95,8 @@ public class CatsMenuController : CustomButton {
 		this.catsMenuSlotList.catsInfoList[ curIndex ].ShowUpgrade();
 		
 		// Slots are 220 units apart. Once fewer than six remain past the index, the list stops
-		// scrolling so the last six stay in view. Example: index 2 gives x = 200 - 440 = -240.
+		// scrolling so the last six stay in view, and a list of six or fewer stays at x = 200.
+		// Example: index 2 gives x = 200 - 440 = -240.
 		if( this.curIndex <= this.catsMenuSlotList.catsInfoList.Length - 6 )
 		{
 			newPos.x = 200 - curIndex * 220;
@@ -103,7 +104,7 @@ public class CatsMenuController : CustomButton {
 		}
 		else
 		{
-			newPos.x = 200 - ( this.catsMenuSlotList.catsInfoList.Length - 6 ) * 220;
+			newPos.x = 200 - Mathf.Max( 0, this.catsMenuSlotList.catsInfoList.Length - 6 ) * 220;
 			catsList.transform.localPosition = newPos;
 		}
 	}

@@ -220,11 +220,12 @@ public class CustomPath : MonoBehaviour
 
     /// <summary>
     /// Finds the segment containing _curLength and interpolates between its nodes. Past the last
-    /// node endPoint stays 1 and startPoint keeps its previous value.
+    /// node the last segment is used, which gives the last node.
     /// </summary>
     public virtual Vector3 GetPathPos(float _curLength, float _totalLength)
     {
-        endPoint = 1;
+        endPoint = pathDist.Count - 1;
+        startPoint = endPoint - 1;
         for (int i = 1; i < pathDist.Count; i++)
         {
             if (_curLength < pathDist[i])
@@ -606,5 +607,13 @@ public class UpDownPath : CustomPath
         // Only vertical motion is applied, with amplitude 0.2 times speed, so the enemy holds its
         // x position.
         this.ent.velocity.y = 0.2f * Mathf.Sin(this.randomOffset + Time.time) * this.enemy.GetSpeed();
+    }
+    public override void StopMove()
+    {
+        this.ent.velocityOff = true;
+    }
+    public override void ResumeMove()
+    {
+        this.ent.velocityOff = false;
     }
 }

@@ -217,7 +217,8 @@ public class EnemyBoss05 : Enemy {
 	void AllFireAction()
 	{
 		for (var i=0; i < bombList.Count; i++) {
-			if (bombList[i] != null) {
+			// Bombs already fired by AttackAction have their StraightPath and are left as they are.
+			if (bombList[i] != null && !bombList[i].gameObject.GetComponent(typeof(StraightPath))) {
 				bombList[i].transform.parent = EnemyManager.Instance().transform;
 				bombList[i].gameObject.AddComponent(typeof(StraightPath));
 				iTween.Stop(bombList[i].gameObject);

@@ -65,8 +65,7 @@ public class EnemyBossPart : Enemy
 				}
 			}
 			
-			// HP exactly 0 does not count as destroyed; only negative HP does.
-			if (HP < 0)
+			if (HP <= 0)
 			{
 				HP = 0;
 				Explode();

@@ -170,8 +170,8 @@ public class FunnelController : WeaponController
 						AudioManager.Instance().PlaySFX(fangClip);
 				
 				// Three multipliers stack: e.g. 50 base, 2 under power-up and a player factor of
-				// 1.5 give 150 per hit.
-				fangPool[i].damage = (int)(damage * damageFactor * PlayerController.Instance().damageFactor);
+				// 1.5 give 150 per hit; an enemy's fangs take no player factor.
+				fangPool[i].damage = (int)(damage * damageFactor * (flag == WeaponFlag.Player ? PlayerController.Instance().damageFactor : 1));
 				fangPool[i].Reset(myTransform);
 				fangPool[i].SetHome(myTransform);
 				fangPool[i].SetTarget(_target);

@@ -46,6 +46,9 @@ public class LaserGunController : MonoBehaviour {
 	{
 		//Executed immediately after instantiate
 		
+		// The red line until LevelUp picks one by level; a weapon without a cat keeps it.
+		line = laserRed;
+		
 		//Assign callbacks to cat.
 		if(cat!=null){
 			cat.levelUpFunc += LevelUp;
@@ -75,8 +78,7 @@ public class LaserGunController : MonoBehaviour {
 	public virtual void Update () {
 		
 		if(flag == WeaponFlag.Player){
-			if(target!=null)
-				if(target.ent.alive && target.GetComponent<Collider>().enabled){
+			if(target!=null && target.ent.alive && target.GetComponent<Collider>().enabled){
 					// toggle climbs from 0 to 1 over about 1 / (speed * speedFactor) seconds and
 					// then stops.
 					if(toggle < 1){
@@ -101,8 +103,8 @@ public class LaserGunController : MonoBehaviour {
 					line.gameObject.SetActive(true);
 					
 				}else{
-					// Losing the target resets the ramp, so the next target starts from minDamage
-					// again.
+					// Losing the target (dead, collider off or destroyed) resets the ramp, so the
+					// next target starts from minDamage again.
 					toggle = 0;
 					float alpha = toggle;
 					Color color = laser.color;
@@ -217,14 +219,14 @@ public class LaserGunController : MonoBehaviour {
 				// hop between enemies.
 				if(target!=null)
 					if(target.GetComponent<Collider>().enabled) return;
-				toggle = 0;
-				// If the new enemy cannot be targeted the ramp is still reset and the sound still
-				// plays.
-				if(((Entity)other.GetComponent<Collider>().GetComponent(typeof(Entity))).CanTarget())
+				// Only an enemy that can be targeted resets the ramp and plays the sound.
+				if(((Entity)other.GetComponent<Collider>().GetComponent(typeof(Entity))).CanTarget()){
+					toggle = 0;
 					target = other.GetComponent<Collider>().GetComponent(typeof(Enemy)) as Enemy;
-				
-				if(cat!=null && !cat.isCatPreview)
-					AudioManager.Instance().PlaySFX(laserClip);
+					
+					if(cat!=null && !cat.isCatPreview)
+						AudioManager.Instance().PlaySFX(laserClip);
+				}
 			}
 		}
 		else if(flag == WeaponFlag.Enemy){

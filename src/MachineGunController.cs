@@ -130,7 +130,9 @@ public class MachineGunController : WeaponController {
 					eulerAngles.z = z;
 					gun.eulerAngles = eulerAngles;
 								
-					Shoot();
+					// A target dropped above for being on the wrong side is not fired at.
+					if(target != null)
+						Shoot();
 					// Keeps the leftover time so the fire rate stays even across frames.
 					MGshootToggle = MGshootToggle + TimerController.deltaTime;
 					MGshootToggle = MGshootToggle - interval;
@@ -201,7 +203,7 @@ public class MachineGunController : WeaponController {
 					gunAnimation.Play();
 				bulletPool[i].Reset(bulletTransform);
 				bulletPool[i].flag = flag;
-				bulletPool[i].damage = (int)(damage * PlayerController.Instance().damageFactor);
+				bulletPool[i].damage = (int)(damage * (flag == WeaponFlag.Player ? PlayerController.Instance().damageFactor : 1));
 				bulletPool[i].speed = bulletSpeed;
 				if(target != null)
 					bulletPool[i].target = target.gameObject;

@@ -133,7 +133,7 @@ public class MissleLauncherController : WeaponController {
 				misslePool[i].SetTarget(_target);
 				misslePool[i].flag = flag;
 				// Damage is a float here; fang and bullet damage are cut to ints.
-				misslePool[i].damage = damage * PlayerController.Instance().damageFactor;
+				misslePool[i].damage = damage * (flag == WeaponFlag.Player ? PlayerController.Instance().damageFactor : 1);
 				break;
 			}
 		}

@@ -78,11 +78,13 @@ public class POPOfferwallAdapter : OfferwallAdapter
 		//	Common.didGiveReward 메서드를 호출
 		//	Common.didGiveReward 메서드 호출 시, OnDidGiveRewarRequestResult 이벤트 핸들러를 통해 호출 결과를 리턴
 		
-		IgaworksUnityPluginAOS.Common.didGiveRewardItem(cv, rewardkey);
-		// Quantity arrives as text; parsing as float then truncating turns "12.0" into 12, and a
-		// non-numeric value throws before the reward is passed on.
+		// Quantity arrives as text; parsing as float then truncating turns "12.0" into 12. The reward
+		// is confirmed only once it was passed on, so one that throws or finds no handler stays pending.
 		if (getRewardSucceeded != null)
-			getRewardSucceeded((int)float.Parse(quantity));
+		{
+			getRewardSucceeded((int)float.Parse(quantity, System.Globalization.CultureInfo.InvariantCulture));
+			IgaworksUnityPluginAOS.Common.didGiveRewardItem(cv, rewardkey);
+		}
 	}
 	
 	public virtual void mOnDidGiveRewardItemRequestResult(bool isSuccess, string rewardkey)

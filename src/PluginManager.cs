@@ -38,10 +38,10 @@ public class PluginManager : MonoBehaviour
 		
 		// Stays -1 only if parsing is never attempted; a failed TryParse sets it to 0.
 		float result = -1;
-		// Only the first character is parsed, so "iPhone OS 10.3" gives 1, not 10.
+		// The major version is the part before the first dot, so "iPhone OS 10.3" gives 10.
 		string versionString = SystemInfo.operatingSystem.Replace("iPhone OS ", string.Empty);
 		
-		float.TryParse(versionString.Substring(0, 1), out result);
+		float.TryParse(versionString.Split('.')[0], out result);
 		
 		return result;
 	}

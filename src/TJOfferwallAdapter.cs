@@ -94,7 +94,7 @@ public class TJOfferwallAdapter : OfferwallAdapter
 			// Points are queried on every pause change, including the return from the offer wall.
 			TapjoyPlugin.GetTapPoints();
 			// While shouldTransition is set, pause and resume are not forwarded to Tapjoy;
-			// ShowOfferwall sets it and nothing shown clears it.
+			// ShowOfferwall sets it and the resume from the offer wall clears it.
 			if (!shouldTransition)
 			{
 				if (pause)
@@ -102,6 +102,8 @@ public class TJOfferwallAdapter : OfferwallAdapter
 				else
 					TapjoyPlugin.AppResume();
 			}
+			else if (!pause)
+				shouldTransition = false;
 		}
 		
 		// Update is called once per frame

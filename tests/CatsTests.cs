@@ -85,7 +85,7 @@ public class CatsTests
 	static float Lost(Enemy e) { return e.maxHP - e.HP; }
 
 	// An enemy's machine gun (10 a bullet) and missile launcher (5 a missile), flag Enemy, at x.
-	static void EnemyGuns(float x)
+	static GameObject EnemyGuns(float x)
 	{
 		GameObject p = Prefab("EnemyGuns", typeof(MachineGunController), typeof(MissleLauncherController), typeof(SphereCollider));
 		MachineGunController mg = p.GetComponent<MachineGunController>();
@@ -100,7 +100,7 @@ public class CatsTests
 		ml.missleTransform = p.transform;
 		p.GetComponent<SphereCollider>().isTrigger = true;
 		p.GetComponent<SphereCollider>().radius = 600;
-		Object.Instantiate(p, new Vector3(x, 0, 0), Quaternion.identity);
+		return (GameObject)Object.Instantiate(p, new Vector3(x, 0, 0), Quaternion.identity);
 	}
 
 	MachineGunController MachineGunCat(int level, GameObject[] bullets)
@@ -213,6 +213,11 @@ public class CatsTests
 		Assert.Equal(5 * 28, Lost(e));
 		Assert.Equal(5 * 28, Lost(near));
 		Assert.Equal(0, Lost(away));
+
+		// Powered up, the next volley hits twice as hard.
+		bl.cat.PowerUp();
+		EngineHost.Run(3.5f);
+		Assert.Equal(5 * 28 + 5 * 57, Lost(e));
 	}
 
 	[Fact]
@@ -269,23 +274,26 @@ public class CatsTests
 		Assert.Equal(4 * 93, Lost(e));
 	}
 
+	static void LaserParts(GameObject p, LaserGunController w)
+	{
+		w.myTransform = p.transform;
+		w.laser = Child(p, "Laser", typeof(exSprite)).GetComponent<exSprite>();
+		w.hit = Child(p, "Hit");
+		w.laserRed = Child(p, "Red", typeof(LineRenderer)).GetComponent<LineRenderer>();
+		w.laserBlue = Child(p, "Blue", typeof(LineRenderer)).GetComponent<LineRenderer>();
+		w.laserRainbow = Child(p, "Rainbow", typeof(LineRenderer)).GetComponent<LineRenderer>();
+		w.laserRed.gameObject.SetActive(false);
+		w.laserBlue.gameObject.SetActive(false);
+		w.laserRainbow.gameObject.SetActive(false);
+		w.idleObj = Child(p, "Idle");
+		w.fightObj = Child(p, "Fight");
+		w.idleAnimation = Anim(w.idleObj, "LaserCatAnimation");
+	}
+
 	[Fact]
 	public void LaserCatRampsUpOnItsTargetFromTheStart()
 	{
-		LaserGunController lg = Cat<LaserGunController>(4, 7, (p, cat, w) => {
-			w.cat = cat; w.myTransform = p.transform;
-			w.laser = Child(p, "Laser", typeof(exSprite)).GetComponent<exSprite>();
-			w.hit = Child(p, "Hit");
-			w.laserRed = Child(p, "Red", typeof(LineRenderer)).GetComponent<LineRenderer>();
-			w.laserBlue = Child(p, "Blue", typeof(LineRenderer)).GetComponent<LineRenderer>();
-			w.laserRainbow = Child(p, "Rainbow", typeof(LineRenderer)).GetComponent<LineRenderer>();
-			w.laserRed.gameObject.SetActive(false);
-			w.laserBlue.gameObject.SetActive(false);
-			w.laserRainbow.gameObject.SetActive(false);
-			w.idleObj = Child(p, "Idle");
-			w.fightObj = Child(p, "Fight");
-			w.idleAnimation = Anim(w.idleObj, "LaserCatAnimation");
-		});
+		LaserGunController lg = Cat<LaserGunController>(4, 7, (p, cat, w) => { w.cat = cat; LaserParts(p, w); });
 		Enemy e = Foe(300);
 		EngineHost.Run(2);
 		Assert.Equal(161, lg.maxDamage);
@@ -295,16 +303,60 @@ public class CatsTests
 		// 141 a second ramping to 161 over the first second: 141 * 2 + 20 * 1.5.
 		Assert.InRange(Lost(e), 310, 314);
 		Assert.Same(e, lg.target);
+
+		// The locked enemy is destroyed: the beam goes out and the cat rests.
+		Object.Destroy(e.gameObject);
+		EngineHost.Run(0.5f);
+		Assert.False(lg.laserRainbow.gameObject.activeSelf || lg.hit.activeSelf);
+		Assert.True(lg.idleObj.activeSelf && !lg.fightObj.activeSelf);
+	}
+
+	[Fact]
+	public void EnemyLaserWithoutACatBurnsThePlayer()
+	{
+		GameObject p = Prefab("EnemyLaser", typeof(LaserGunController), typeof(SphereCollider));
+		p.GetComponent<SphereCollider>().isTrigger = true;
+		p.GetComponent<SphereCollider>().radius = 600;
+		LaserGunController w = p.GetComponent<LaserGunController>();
+		LaserParts(p, w);
+		w.flag = WeaponFlag.Enemy;
+		w.maxDamage = 40;
+		Object.Instantiate(p, new Vector3(400, 0, 0), Quaternion.identity);
+		EngineHost.Run(2);
+		Assert.DoesNotContain(EngineHost.Logs, l => l.type == LogType.Exception);
+		// 40 a second, ramping up over the first second: 40 * 0.5 + 40 * 1.
+		Assert.InRange(player.ship.maxHP - player.ship.HP, 58, 62);
 	}
 
 	[Fact]
 	public void WeaponsWithFlagEnemyShootThePlayer()
 	{
-		EnemyGuns(400);
+		// The player's damage boost does not reach enemy shots.
+		player.damageFactor = 2;
+		GameObject guns = EnemyGuns(400);
 		EngineHost.Run(2);
 		Ship ship = player.ship;
 		Assert.True(ship.HP < ship.maxHP - 50);
 		Assert.Equal(5, (ship.maxHP - ship.HP) % 10);
+
+		// An enemy's baozi thrower has no cat; its animation still launches at the player.
+		GameObject p = Prefab("EnemyBaozi", typeof(BaoziCatController), typeof(SphereCollider));
+		p.GetComponent<SphereCollider>().isTrigger = true;
+		p.GetComponent<SphereCollider>().radius = 600;
+		BaoziCatController bc = p.GetComponent<BaoziCatController>();
+		bc.flag = WeaponFlag.Enemy;
+		bc.freezeRotate = true;
+		bc.bullet = Prefab("Baozi", typeof(Baozi));
+		bc.bulletSpeed = 3000;
+		bc.bulletTransform = p.transform;
+		bc.animator = p.AddComponent<Animator>();
+		bc = ((GameObject)Object.Instantiate(p, new Vector3(300, 0, 0), Quaternion.identity)).GetComponent<BaoziCatController>();
+		Object.Destroy(guns);
+		EngineHost.Run(1);
+		float hp = ship.HP;
+		bc.gameObject.SendMessage("LaunchBaozi");
+		EngineHost.Run(0.5f);
+		Assert.Equal(hp - 10, ship.HP);
 	}
 
 	[Fact]

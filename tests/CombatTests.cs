@@ -175,6 +175,11 @@ public class CombatTests
 		Assert.Equal(300f, upDown.transform.position.x, 3);
 		Assert.Equal(0.2f * Mathf.Sin(upDown.GetComponent<UpDownPath>().randomOffset + Time.time) * 100, upDown.ent.velocity.y, 3);
 		Assert.NotEqual(-300f, upDown.transform.position.y);
+
+		upDown.GetComponent<UpDownPath>().StopMove();
+		float y = upDown.transform.position.y;
+		EngineHost.Run(0.5f, DT);
+		Assert.Equal(y, upDown.transform.position.y);
 	}
 
 	[Fact]

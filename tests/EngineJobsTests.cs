@@ -68,7 +68,7 @@ public class EngineJobsTests
 		SystemInfo.operatingSystem = "iPhone OS 7.1";
 		Assert.Equal(7f, plugins.iOSVersion());
 		SystemInfo.operatingSystem = "iPhone OS 10.3";
-		Assert.Equal(1f, plugins.iOSVersion());
+		Assert.Equal(10f, plugins.iOSVersion());
 		SystemInfo.operatingSystem = "Android OS 4.4";
 		Assert.Equal(0f, plugins.iOSVersion());
 	}

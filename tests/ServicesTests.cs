@@ -152,6 +152,18 @@ public class ServicesTests
 	}
 
 	[Fact]
+	public void PopRewardThatFindsNoHandlerStaysPendingUntilOneTakesIt()
+	{
+		OfferwallScene();
+		manager.enabled = false;
+		IgaworksUnityPluginAOS.CreditReward(3);
+		pop.CheckPoint();
+		manager.enabled = true;
+		pop.CheckPoint();
+		Assert.Equal(3, db.player.fish);
+	}
+
+	[Fact]
 	public void RewardOfZeroAddsNothing()
 	{
 		OfferwallScene();
