@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Issue 5: cats sit on the player's ship (at the origin); enemies come into their range.
+// Cats sit on the player's ship (at the origin); enemies come into their range.
 public class CatsTests
 {
 	readonly PlayerController player;

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 4: enemy paths, enemy weapons, mine, boss part, bosses 03/04/05, inner bomb; plus combat rules.
+// Enemy paths, enemy weapons, mine, boss part, bosses 03/04/05, inner bomb; plus combat rules.
 public class CombatTests
 {
 	const float DT = 0.1f, B = 0.125f;   // B: exact steps for Boss05's timers
@@ -583,7 +583,6 @@ public class CombatTests
 		Assert.False(player.ent.alive);
 	}
 
-	// Issue 10.
 	[Fact]
 	public void EnemyFlyingIntoTheShipHurtsItByItsHitHurtOnceAndOneThatPassesByDoesNot()
 	{

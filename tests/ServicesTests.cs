@@ -5,7 +5,7 @@ using Stats;
 using UnityEngine;
 using Xunit;
 
-// Issue 3: offer walls, SponsorPay start, interstitials, more games, Google Play sign-in, achievements, leaderboards.
+// Offer walls, SponsorPay start, interstitials, more games, Google Play sign-in, achievements, leaderboards.
 public class ServicesTests
 {
 	const string FB_MAIN = "YOUR_FACEBOOK_MAINMENU_PLACEMENT_ID", FB_RESULT = "YOUR_FACEBOOK_RESULTMENU_PLACEMENT_ID";
