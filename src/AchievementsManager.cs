@@ -10,9 +10,6 @@ public class AchievementsManager : MonoBehaviour
 	private static AchievementsManager instance;
     public string[] achievementIds;
 
-    // Constructors
-    public AchievementsManager() { }
-
     /// <summary>
     /// Lazy lookup: the first call searches the scene, and later calls reuse the cached reference.
     /// It returns null if no AchievementsManager is in the scene.

@@ -8,9 +8,6 @@ public class GooglePlayServicesMgr : MonoBehaviour
     [System.NonSerialized]
 	private static GooglePlayServicesMgr instance;
 
-    // Constructors
-    public GooglePlayServicesMgr() { }
-
     /// <summary>
     /// This returns null if no GooglePlayServicesMgr is in the scene, and the other managers call
     /// Authenticate on the result without checking.

@@ -253,9 +253,4 @@ public class LaserGunController : MonoBehaviour {
 		damageFactor = 1;
 		speedFactor = 1;
 	}
-	
-	public virtual void Main()
-	{
-		
-	}
 }

@@ -11,10 +11,7 @@ public class LeaderboardsManager : MonoBehaviour
     /// <summary>
     /// This is the single leaderboard that all scores are submitted to.
     /// </summary>
-    string leaderboardsId;
-
-    // Constructors
-    public LeaderboardsManager() { leaderboardsId = "YOUR_LEADERBOARD_ID"; }
+    string leaderboardsId = "YOUR_LEADERBOARD_ID";
 
     /// <summary>
     /// This returns null if no LeaderboardsManager is in the scene.

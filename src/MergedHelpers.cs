@@ -16,20 +16,12 @@ public class UpdateBonusRecord
 	/// Escaped with @ because checked is a C# keyword.
 	/// </summary>
 	public bool @checked;
-
-	public UpdateBonusRecord()
-	{
-	}
 }
 
 [Serializable]
 public class CatTeam
 {
 	public WeaponType[] weapons;
-
-	public CatTeam()
-	{
-	}
 }
 
 [Serializable]
@@ -63,10 +55,6 @@ public class CatAndSubShip
 	public WeaponType cat;
 
 	public SubshipType subShip;
-
-	public CatAndSubShip()
-	{
-	}
 }
 
 [Serializable]
@@ -106,8 +94,4 @@ public class LevelBonus
 	public int fish;
 
 	public int stamina;
-
-	public LevelBonus()
-	{
-	}
 }

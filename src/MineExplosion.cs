@@ -3,8 +3,6 @@ using UnityEngine;
 public class MineExplosion : MonoBehaviour {
     public float timer, duration, maxRange = 200, explosionDamage = 200;
     public SphereCollider col;
-    public MineExplosion () {
-    }
 
     // Use this for initialization
     public virtual void  Start ()

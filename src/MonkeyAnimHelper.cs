@@ -15,8 +15,4 @@ public class MonkeyAnimHelper : MonoBehaviour {
 	public virtual void Update () {
 	
 	}
-
-	public virtual void Main() {
-	}
-
 }

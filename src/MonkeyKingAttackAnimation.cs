@@ -20,8 +20,4 @@ public class MonkeyKingAttackAnimation : MonoBehaviour {
 		if(monkeyKingController != null)
 			monkeyKingController.Shoot();
 	}
-
-	public virtual void Main() {
-	}
-
 }

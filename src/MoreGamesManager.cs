@@ -9,9 +9,6 @@ public class MoreGamesManager : MonoBehaviour
     [System.NonSerialized]
 	private static MoreGamesManager instance;
 
-    // Constructors
-    public MoreGamesManager() { }
-
     /// <summary>
     /// This returns null if no MoreGamesManager is in the scene.
     /// </summary>

@@ -16,9 +16,4 @@ public class PlayMovieForBralaRix : MonoBehaviour
     {
     
     }
-    
-    public virtual void Main ()
-    {
-    
-    }       
 }

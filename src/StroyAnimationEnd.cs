@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class StroyAnimationEnd : MonoBehaviour{
     
-    public StroyAnimationEnd ()
-    {
-    }
-    
     /// <summary>
     /// Goes to the tutorial while the first tutorial flag is still 1, otherwise to the ready menu.
     /// </summary>

@@ -39,9 +39,6 @@ public class WatchInterstialManager : MonoBehaviour
     // inspector debug
     float testTimer;
 
-    // Constructors
-    public WatchInterstialManager() { }
-
     public static WatchInterstialManager Instance()
     {
         if (instance == null)
@@ -329,10 +326,6 @@ public class WatchInterstialManager : MonoBehaviour
     }
 
     public virtual void didFinishInterstitialEvent(string location, string reason)
-    {
-    }
-
-    public virtual void Main()
     {
     }
 }
