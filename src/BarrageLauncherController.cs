@@ -126,7 +126,7 @@ public class BarrageLauncherController : WeaponController {
 				
 				if( barrageCount > 0 )
 				{
-					barrageCount --;;
+					barrageCount --;
 					
 					LaunchBarrage();
 				}
@@ -238,7 +238,7 @@ public class BarrageLauncherController : WeaponController {
 		WeaponManager WM = WeaponManager.Instance();
 		// The DPS over one load interval is split evenly among the missiles in a volley. Example:
 		// 40 DPS, 3 s, 5 missiles gives 24 each.
-		this.explosionDamage = WM.GetCatDps( WeaponType.BarrageLauncher ) * this.baseInterval / (float)(barrageCountMax);
+		this.explosionDamage = WM.GetCatDps( WeaponType.BarrageLauncher ) * this.baseInterval / barrageCountMax;
 		this.loadInterval = this.baseInterval;
 		
 		// The cat level indexes barrageObjs directly, so the array needs an entry for every

@@ -82,10 +82,7 @@ public class CatsMenuController : CustomButton {
 
 	public override void UpdateList()
 	{		
-		Vector3 newPos;
-		newPos = new Vector3();
-		
-		newPos = catsList.transform.localPosition;
+		Vector3 newPos = catsList.transform.localPosition;
 		
 		// Clamp the index to the valid slots. An empty list leaves the index at -1, and the lookup
 		// below then fails.

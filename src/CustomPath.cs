@@ -240,8 +240,7 @@ public class CustomPath : MonoBehaviour
             (float)pathDist[endPoint], _curLength);
 
 
-        var retPos = Vector3.Lerp(path.nodes[startPoint], path.nodes[endPoint], t);
-        return retPos;
+        return Vector3.Lerp(path.nodes[startPoint], path.nodes[endPoint], t);
     }
 
     /// <summary>
@@ -375,14 +374,14 @@ public class FleetPath : CustomPath
         Ship playerShip = PlayerController.Instance().ship;
         // If the player is dead the dive is skipped and the enemy moves on at once.
         if (PlayerController.Instance().ent.alive == true)
-            iTween.MoveTo(gameObject, iTween.Hash(new object[]{
+            iTween.MoveTo(gameObject, iTween.Hash(
                            "easetype",iTween.EaseType.easeInCubic,
 				        "position",playerShip.transform.position,
 				        "islocal",false,
 				        "time",2f,
 				        "oncomplete","AfterAssault",
 				        "oncompletetarget",gameObject
-			}));
+			));
         else
             this.AfterAssault();
     }
@@ -472,14 +471,14 @@ public class FleetPath2 : CustomPath
         yield return new WaitForSeconds(this.WAITING_TIME);
         Ship playerShip = PlayerController.Instance().ship;
         if (PlayerController.Instance().ent.alive == true)
-            iTween.MoveTo(gameObject, iTween.Hash(new object[]{
+            iTween.MoveTo(gameObject, iTween.Hash(
                                 "easetype",iTween.EaseType.easeInCubic,
 				                "position",playerShip.transform.position,
 				                "islocal",false,
 				                "time",2f,
 				                "oncomplete","AfterAssault",
 				                "oncompletetarget",gameObject
-			}));
+			));
         else
             this.AfterAssault();
     }

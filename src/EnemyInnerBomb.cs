@@ -38,7 +38,7 @@ public class EnemyInnerBomb : Enemy {
 
 		// Fractional levels round down, so 2.7 gives level 2 and a green sprite; level 4 and above
 		// all show cyan.
-		int levelnum = (int)((Mathf.Floor(_level)));
+		int levelnum = (int)Mathf.Floor(_level);
 		
 		// Level 1.5 with growHP 0.2 gives 1.3 times baseHP.
 		maxHP = baseHP * (1 + _level * growHP);

@@ -233,7 +233,7 @@ public class FunnelController : WeaponController
 	public override int GetRange()
 	{
 		// Range is the trigger sphere radius, truncated to an int.
-		return (int)(((SphereCollider)GetComponent(typeof(SphereCollider))) as SphereCollider).radius;
+		return (int)(GetComponent(typeof(SphereCollider)) as SphereCollider).radius;
 	}
 	
 	public override void RankUp()

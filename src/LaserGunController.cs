@@ -195,7 +195,7 @@ public class LaserGunController : MonoBehaviour {
 	
 	public virtual int GetRange()
 	{
-		return (int)(((SphereCollider)GetComponent(typeof(SphereCollider))) as SphereCollider).radius;
+		return (int)(GetComponent(typeof(SphereCollider)) as SphereCollider).radius;
 	}
 	
 	public virtual void RankUp()
@@ -206,8 +206,7 @@ public class LaserGunController : MonoBehaviour {
 	public virtual void SetTarget()
 	{
 		toggle = 0;
-		Entity _ent = cat.target;
-		target = _ent.gameObject.GetComponent(typeof(Enemy)) as Enemy;
+		target = cat.target.gameObject.GetComponent(typeof(Enemy)) as Enemy;
 	}
 	
 	public virtual void OnTriggerStay(Collider other)

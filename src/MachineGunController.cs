@@ -60,9 +60,8 @@ public class MachineGunController : WeaponController {
 		
 		// Starts the barrel at -90 degrees, its resting direction.
 		if(gun != null){
-			int z = -90;
 			Vector3 eulerAngles = gun.eulerAngles;
-			eulerAngles.z = z;
+			eulerAngles.z = -90;
 			gun.eulerAngles = eulerAngles;
 			
 			originRotation = -90;
@@ -125,17 +124,16 @@ public class MachineGunController : WeaponController {
 						}
 					}
 					
-					float z = originRotation;
 					Vector3 eulerAngles = gun.eulerAngles;
-					eulerAngles.z = z;
+					eulerAngles.z = originRotation;
 					gun.eulerAngles = eulerAngles;
 								
 					// A target dropped above for being on the wrong side is not fired at.
 					if(target != null)
 						Shoot();
 					// Keeps the leftover time so the fire rate stays even across frames.
-					MGshootToggle = MGshootToggle + TimerController.deltaTime;
-					MGshootToggle = MGshootToggle - interval;
+					MGshootToggle += TimerController.deltaTime;
+					MGshootToggle -= interval;
 				}
 				else target = null;
 		}
@@ -261,7 +259,7 @@ public class MachineGunController : WeaponController {
 
 	public override int GetRange()
 	{
-		return (int)(((SphereCollider)GetComponent(typeof(SphereCollider))) as SphereCollider).radius;
+		return (int)(GetComponent(typeof(SphereCollider)) as SphereCollider).radius;
 	}
 	
 	public override void PowerUp()

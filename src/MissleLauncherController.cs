@@ -86,8 +86,8 @@ public class MissleLauncherController : WeaponController {
 				if(target.alive && target.GetComponent<Collider>().enabled){
 					// Adding this frame's time then subtracting the interval keeps the leftover,
 					// as in the machine gun.
-					shootToggle = shootToggle + TimerController.deltaTime;
-					shootToggle = shootToggle - interval;
+					shootToggle += TimerController.deltaTime;
+					shootToggle -= interval;
 					LaunchMissle(target.myTransform);
 				}
 				else target = null;
@@ -189,7 +189,7 @@ public class MissleLauncherController : WeaponController {
 
 	public override int GetRange()
 	{
-		return (int)(((SphereCollider)GetComponent(typeof(SphereCollider))) as SphereCollider).radius;
+		return (int)(GetComponent(typeof(SphereCollider)) as SphereCollider).radius;
 	}
 	
 	public override void RankUp()

@@ -23,7 +23,7 @@ public class OfferwallWeight
     public virtual int GetWeight() 
     {
         LanguageCode languageCode = Language.CurrentLanguage();
-        int weight = default(int);
+        int weight = 0;
         switch(languageCode)
             {
             case LanguageCode.KO:

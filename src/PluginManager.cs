@@ -30,7 +30,7 @@ public class PluginManager : MonoBehaviour
 	
 	public virtual string GetDeviceId()
 	{
-		return SystemInfo.deviceUniqueIdentifier.ToString();		
+		return SystemInfo.deviceUniqueIdentifier;		
 	}
 	
 	public virtual float iOSVersion()

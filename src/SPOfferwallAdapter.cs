@@ -45,8 +45,6 @@ public class SPOfferwallAdapter : OfferwallAdapter
 		if (sponsorPayPlugin == null)
 			return;
 		
-		if (sponsorPayPlugin == null)
-			return;
 		sponsorPayPlugin.RequestNewCoins();
 	}
 	

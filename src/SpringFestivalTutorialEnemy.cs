@@ -26,7 +26,7 @@ public class SpringFestivalTutorialEnemy : MonoBehaviour
 		}
 		
 		//Move
-		float angle = tutorialEnemy.localPosition.y + Mathf.Sin(Time.time) * 1;
+		float angle = tutorialEnemy.localPosition.y + Mathf.Sin(Time.time);
 		Vector3 yValue = tutorialEnemy.localPosition;
 		yValue.y = angle;
 		tutorialEnemy.localPosition = yValue;

@@ -69,7 +69,7 @@ public class StoryAnimationController : MonoBehaviour {
         boom.SetActive(true);      
         CameraController.Instance().ShakeCamera(5f, 3f);
         boom.GetComponent<Animation>().Play("storyboom_cut7");
-        ((MenuSystem.Instance().titleMenu as GameMenu)).HideMenu();
+        MenuSystem.Instance().titleMenu.HideMenu();
         
     }
 }

@@ -138,16 +138,15 @@ public class WatchInterstialManager : MonoBehaviour
     /// </summary>
     public virtual void showInterstial(string location)
     {
-        WatchInterstialManager instance = this;
-        int pickedWeight = default(int);
+        int pickedWeight = 0;
 
         bool isAdMobReady = AdMobAndroid.isInterstitalReady();
         bool isChartboostReady = ChartboostAndroid.hasCachedInterstitial(location);
-        bool isFacebookReady = instance.IsFacebookReady(location);
+        bool isFacebookReady = IsFacebookReady(location);
 
         // Readiness is queried again here rather than through the locals above, so each network
         // can be asked several times per call.
-        if (AdMobAndroid.isInterstitalReady() && ChartboostAndroid.hasCachedInterstitial(location) && instance.IsFacebookReady(location))
+        if (AdMobAndroid.isInterstitalReady() && ChartboostAndroid.hasCachedInterstitial(location) && IsFacebookReady(location))
         {
             // Example with CB=2, AdMob=1, FB=1: Range(0,4) gives 0 or 1 for Chartboost, 2 for
             // AdMob and 3 for Facebook. If all three weights are 0, Range(0,0) returns 0 and
@@ -165,7 +164,7 @@ public class WatchInterstialManager : MonoBehaviour
             }
             else if (FBShowWeight != 0)
             {
-                instance.ShowFacebookAd(location);
+                ShowFacebookAd(location);
                 return;
             }
         }
@@ -183,7 +182,7 @@ public class WatchInterstialManager : MonoBehaviour
                     return;
                 }
         }
-        else if (ChartboostAndroid.hasCachedInterstitial(location) && instance.IsFacebookReady(location))
+        else if (ChartboostAndroid.hasCachedInterstitial(location) && IsFacebookReady(location))
         {
             // Unlike the branch above, Chartboost is not guarded here against a zero weight, but
             // with CB=0 the draw is always at least 0, so it is never below CBShowWeight and
@@ -196,11 +195,11 @@ public class WatchInterstialManager : MonoBehaviour
             }
             else if (FBShowWeight != 0)
             {
-                instance.ShowFacebookAd(location);
+                ShowFacebookAd(location);
                 return;
             }
         }
-        else if (AdMobAndroid.isInterstitalReady() && instance.IsFacebookReady(location))
+        else if (AdMobAndroid.isInterstitalReady() && IsFacebookReady(location))
         {
             pickedWeight = UnityEngine.Random.Range(0, (AdMobShowWeight + FBShowWeight));
             if (pickedWeight < AdMobShowWeight)
@@ -210,7 +209,7 @@ public class WatchInterstialManager : MonoBehaviour
             }
             else if (FBShowWeight != 0)
             {
-                instance.ShowFacebookAd(location);
+                ShowFacebookAd(location);
                 return;
             }
         }
@@ -228,16 +227,16 @@ public class WatchInterstialManager : MonoBehaviour
                 ChartboostAndroid.showInterstitial(location);
                 return;
             }
-            else if (instance.IsFacebookReady(location) && FBShowWeight != 0)
+            else if (IsFacebookReady(location) && FBShowWeight != 0)
             {
-                instance.ShowFacebookAd(location);
+                ShowFacebookAd(location);
                 return;
             }
         }
 
         // This is reached only when no ad was shown, so a successful show never starts caching
         // here.
-        instance.cacheInterstitial();
+        cacheInterstitial();
     }
 
     void cacheInterstitial()
