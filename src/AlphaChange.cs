@@ -118,14 +118,14 @@ public class AlphaChange : MonoBehaviour {
             if(isFont){
                 // Alpha pulses between 0 and factor, with period π/frequent seconds in real time,
                 // so it runs while the game is paused.
-                var tempValue = factor*Mathf.Abs(Mathf.Sin(frequent*(Time.realtimeSinceStartup + offset)));
-                exfont.topColor = WithAlpha(exfont.topColor, tempValue);
+                var alpha = factor*Mathf.Abs(Mathf.Sin(frequent*(Time.realtimeSinceStartup + offset)));
+                exfont.topColor = WithAlpha(exfont.topColor, alpha);
                 exfont.botColor = WithAlpha(exfont.botColor, exfont.topColor.a);
                 exfont.outlineColor = WithAlpha(exfont.outlineColor, exfont.topColor.a);
                 exfont.shadowColor = WithAlpha(exfont.shadowColor, exfont.topColor.a);            
             }else{
-                var tempValue = factor*Mathf.Abs(Mathf.Sin(frequent*(Time.realtimeSinceStartup + offset)));
-                exsprite.color = WithAlpha(exsprite.color, tempValue);
+                var alpha = factor*Mathf.Abs(Mathf.Sin(frequent*(Time.realtimeSinceStartup + offset)));
+                exsprite.color = WithAlpha(exsprite.color, alpha);
             }
         }else{
             if(isFont){

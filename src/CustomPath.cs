@@ -199,10 +199,10 @@ public class CustomPath : MonoBehaviour
         }
         // Random.Range(0, -1) lies in [-1, 0], so the new z is between one and two units below the
         // current z.
-        var stageNum = enemy.transform.position.z - 1 - UnityEngine.Random.Range(0f, -1f);
-        var _pos = transform.position;
-        _pos.z = stageNum;
-        transform.position = _pos;
+        var newZ = enemy.transform.position.z - 1 - UnityEngine.Random.Range(0f, -1f);
+        var pos = transform.position;
+        pos.z = newZ;
+        transform.position = pos;
         Destroy(this);
     }
     public virtual void StopMove()

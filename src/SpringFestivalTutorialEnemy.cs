@@ -26,9 +26,9 @@ public class SpringFestivalTutorialEnemy : MonoBehaviour
 		}
 		
 		//Move
-		float angle = tutorialEnemy.localPosition.y + Mathf.Sin(Time.time);
+		float targetY = tutorialEnemy.localPosition.y + Mathf.Sin(Time.time);
 		Vector3 yValue = tutorialEnemy.localPosition;
-		yValue.y = angle;
+		yValue.y = targetY;
 		tutorialEnemy.localPosition = yValue;
 		
 		// Moves 4 units a frame against the x scale, so flipping scale reverses direction; a scale
