@@ -155,12 +155,12 @@ public class AchievementsManager : MonoBehaviour
 
     public virtual void UnlockAchievement(int _achievementIndex)
     {
-        bool areYouSure = true;
+        bool showsCompletionNotification = true;
 
         // Out-of-range indices are clamped instead of rejected: -3 unlocks entry 0, and 99 unlocks
         // the last entry (index 36). An empty array would make the upper bound -1.
         _achievementIndex = Mathf.Clamp(_achievementIndex, 0, achievementIds.Length - 1);
-        PlayGameServices.unlockAchievement(achievementIds[_achievementIndex], areYouSure);
+        PlayGameServices.unlockAchievement(achievementIds[_achievementIndex], showsCompletionNotification);
     }
 
     /// <summary>
