@@ -79,46 +79,46 @@ public class LaserGunController : MonoBehaviour {
 		
 		if(flag == WeaponFlag.Player){
 			if(target!=null && target.ent.alive && target.GetComponent<Collider>().enabled){
-					// toggle climbs from 0 to 1 over about 1 / (speed * speedFactor) seconds and
-					// then stops.
-					if(toggle < 1){
-						toggle += TimerController.deltaTime * speed * speedFactor;
-						float alpha = toggle * 0.9f;
-						Color color = laser.color;
-						color.a = alpha;
-						laser.color = color;
-					}
-					LaserToTarget(target.transform);
-					// Damage per second grows from minDamage to minDamage + 20 = maxDamage as the
-					// ramp fills; e.g. max 100 goes from 80 to 100.
-					damage = (minDamage + DAMAGE_SPACE * toggle) * damageFactor;
-					// Scaled by deltaTime so the listed figure holds per second whatever the frame
-					// rate.
-					target.Hurt(damage * TimerController.deltaTime * PlayerController.Instance().damageFactor, HurtType.Beam, WeaponType.LaserGun);
-					if(!fightObj.activeInHierarchy){
-						fightObj.SetActive(true);
-						idleObj.SetActive(false);
-					}
-					
-					line.gameObject.SetActive(true);
-					
-				}else{
-					// Losing the target (dead, collider off or destroyed) resets the ramp, so the
-					// next target starts from minDamage again.
-					toggle = 0;
-					float alpha = toggle;
+				// toggle climbs from 0 to 1 over about 1 / (speed * speedFactor) seconds and
+				// then stops.
+				if(toggle < 1){
+					toggle += TimerController.deltaTime * speed * speedFactor;
+					float alpha = toggle * 0.9f;
 					Color color = laser.color;
 					color.a = alpha;
 					laser.color = color;
-					hit.gameObject.SetActive(false);
-					line.gameObject.SetActive(false);
-					if(!idleObj.activeInHierarchy){
-						if(!idleAnimation.IsPlaying("LaserCatAnimation"))
-							idleAnimation.Play("LaserCatAnimation");
-						fightObj.SetActive(false);
-						idleObj.SetActive(true);
-					}
 				}
+				LaserToTarget(target.transform);
+				// Damage per second grows from minDamage to minDamage + 20 = maxDamage as the
+				// ramp fills; e.g. max 100 goes from 80 to 100.
+				damage = (minDamage + DAMAGE_SPACE * toggle) * damageFactor;
+				// Scaled by deltaTime so the listed figure holds per second whatever the frame
+				// rate.
+				target.Hurt(damage * TimerController.deltaTime * PlayerController.Instance().damageFactor, HurtType.Beam, WeaponType.LaserGun);
+				if(!fightObj.activeInHierarchy){
+					fightObj.SetActive(true);
+					idleObj.SetActive(false);
+				}
+				
+				line.gameObject.SetActive(true);
+				
+			}else{
+				// Losing the target (dead, collider off or destroyed) resets the ramp, so the
+				// next target starts from minDamage again.
+				toggle = 0;
+				float alpha = toggle;
+				Color color = laser.color;
+				color.a = alpha;
+				laser.color = color;
+				hit.gameObject.SetActive(false);
+				line.gameObject.SetActive(false);
+				if(!idleObj.activeInHierarchy){
+					if(!idleAnimation.IsPlaying("LaserCatAnimation"))
+						idleAnimation.Play("LaserCatAnimation");
+					fightObj.SetActive(false);
+					idleObj.SetActive(true);
+				}
+			}
 		}
 		else if (flag == WeaponFlag.Enemy)
 		if(target0!=null){
